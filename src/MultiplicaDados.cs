@@ -31,6 +31,7 @@ public class MultiplicaDados : MonoBehaviour
     IEnumerator WaitSpawn1Dado(int valor)
     {
         yield return new WaitForSeconds(.25f);
+        spawnDados.SpawnDadoConValor(valor, true);
     }
 
     IEnumerator WaitSpawn2Dados(int valor)
