@@ -318,12 +318,13 @@ public class TrabajosTests
     {
         Carga("fase1", 1);
         Espera(4);
-        Uno<SpawnDados>().SpawnDadoConValor(2, true);
-        Espera(.1f);
-        Dado dado = Dados().Last();
-        Assert.True(dado.transform.position.y < -11.8f);
-        Espera(1);
+        // Dragged out within its first second, the die is left there; then it is brought back.
+        Dado dado = Nuevo(2);
         Suelta(dado, new Vector3(30, 20));
+        Assert.Equal(new Vector3(30, 20), dado.transform.position);
+        Espera(.2f);
         Assert.Equal(new Vector3(22, 9.5f), dado.transform.position);
+        Suelta(dado, new Vector3(-20, -20));
+        Assert.Equal(new Vector3(-15.7f, -11.8f), dado.transform.position);
     }
 }
