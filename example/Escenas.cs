@@ -76,9 +76,9 @@ public static class Escenas
     }
 
     // Ghost dice show a value and take no input; they start hidden.
-    static Dado Fantasma(string nombre, int valor, Transform padre = null)
+    static Dado Fantasma(string nombre, int valor, bool d6 = true, Transform padre = null)
     {
-        Dado dado = NuevoDado(nombre, true, padre);
+        Dado dado = NuevoDado(nombre, d6, padre);
         dado.valorDado = valor;
         dado.haveGravity = true;
         dado.gameObject.SetActive(false);
@@ -154,7 +154,7 @@ public static class Escenas
             objetivo.tripleCentroPosi = Posi("tripleCentroPosi", 0);
             objetivo.tripleDerePosi = Posi("tripleDerePosi", 1.6f);
             objetivo.texto = Texto("Resultado" + n);
-            objetivo.dadosFantasma = Enumerable.Range(1, 3).Select(i => Fantasma("Fantasma" + n + "_" + i, 0, objetivo.transform)).ToList();
+            objetivo.dadosFantasma = Enumerable.Range(1, 3).Select(i => Fantasma("Fantasma" + n + "_" + i, 0, d6, objetivo.transform)).ToList();
             objetivo.prefab = casillaObjetivo;
             controlador.objetivos.Add(objetivo);
         }

@@ -102,7 +102,7 @@ public static class Partida
             case Objetivo o:
                 return $" goal {(o.isMulti ? "x" : o.isResta ? "-" : "+")}{o.valorObjetivo} from {o.valorPrevio}";
             case TextMeshProUGUI t:
-                return $" text \"{t.text}\"" + (t.faceColor.a < 255 ? " dimmed" : "");
+                return $" text \"{t.text.Replace("\n", "\\n")}\"" + (t.faceColor.a < 255 ? " dimmed" : "");
             case ParticleSystem p:
                 return p.isPlaying ? " particles playing" : "";
             case FullScreen _:

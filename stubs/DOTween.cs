@@ -29,9 +29,6 @@ namespace DG.Tweening
 
         // Puts the tween at a time within one loop.
         internal abstract void Coloca(float tiempo);
-        internal virtual void Reinicia()
-        {
-        }
 
         // Returns false once the tween has ended.
         internal bool Avanza(float dt)
@@ -47,7 +44,6 @@ namespace DG.Tweening
                     return false;
                 }
                 _tiempo -= duracion;
-                Reinicia();
             }
             Coloca(_tiempo);
             return true;

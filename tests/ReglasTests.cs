@@ -108,27 +108,22 @@ public class ReglasTests
         Assert.Equal(new[] { 2, 3 }, mitades.Select(d => d.valorDado));
         Espera(1.5f);
 
-        // A 1 is sent back to its tray slot.
-        Dado uno = Nuevo(1);
-        antes = Dados();
-        Suelta(uno, caja);
-        Espera(1.5f);
-        Assert.True(divide.spot.disponible);
-        Assert.Equal(uno.transform.parent.position, uno.transform.position);
-        Assert.Equal(antes, Dados());
-
-        // With no free tray slot, the die is sent back too.
+        // A 1 is sent back to its tray slot, and so is a die when no tray slot is free.
+        void SeDevuelve(Dado dado)
+        {
+            List<Dado> dados = Dados();
+            Suelta(dado, caja);
+            Espera(1.5f);
+            Assert.True(divide.spot.disponible);
+            Assert.Equal(dado.transform.parent.position, dado.transform.position);
+            Assert.Equal(dados, Dados());
+        }
+        SeDevuelve(Nuevo(1));
         SpawnDados spawn = Uno<SpawnDados>();
         while (spawn.CheckDadosFull())
             Partida.Pulsa("dado");
         Espera(.6f);
-        Dado seis = EnBandeja(6);
-        antes = Dados();
-        Suelta(seis, caja);
-        Espera(1.5f);
-        Assert.True(divide.spot.disponible);
-        Assert.Equal(seis.transform.parent.position, seis.transform.position);
-        Assert.Equal(antes, Dados());
+        SeDevuelve(EnBandeja(6));
     }
 
     [Fact]
