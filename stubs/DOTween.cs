@@ -19,7 +19,6 @@ namespace DG.Tweening
         internal int vueltas = 1;
         internal Ease ease = Ease.OutQuad;
         internal Action alCompletar;
-        internal bool enSecuencia;
         float _tiempo;
         int _vueltasHechas;
 
@@ -75,7 +74,7 @@ namespace DG.Tweening
             if (!_iniciado)
             {
                 _iniciado = true;
-                _inicia?.Invoke();
+                _inicia();
             }
             float f = duracion <= 0 ? 1 : Math.Min(tiempo / duracion, 1);
             _aplica(ease == Ease.InOutSine ? (float)(-(Math.Cos(Math.PI * f) - 1) / 2) : 1 - (1 - f) * (1 - f));
@@ -103,7 +102,7 @@ namespace DG.Tweening
         // Plays together with the last appended.
         public Sequence Join(Tween t)
         {
-            t.enSecuencia = true;
+            DOTween.activos.Remove(t);
             _partes.Add((_ultimoComienzo, t));
             duracion = Math.Max(duracion, _ultimoComienzo + t.duracion);
             return this;
@@ -112,7 +111,7 @@ namespace DG.Tweening
         internal override void Coloca(float tiempo)
         {
             foreach ((float comienzo, Tween tween) in _partes)
-                tween.Coloca(Math.Min(tiempo - comienzo, tween.duracion));
+                tween.Coloca(tiempo - comienzo);
         }
     }
 
@@ -136,9 +135,8 @@ namespace DG.Tweening
         internal static void Actualiza(float dt)
         {
             foreach (Tween t in activos.ToList())
-                if (!t.enSecuencia && (!t.Vivo || !t.Avanza(dt)))
+                if (!t.Vivo || !t.Avanza(dt))
                     activos.Remove(t);
-            activos.RemoveAll(t => t.enSecuencia);
         }
     }
 
