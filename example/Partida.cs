@@ -50,7 +50,15 @@ public static class Partida
         T componente = Engine.Find<T>().FirstOrDefault();
         if (componente == null)
             return false;
-        accion(componente);
+        // A button's handler that throws is logged and the game goes on, as in Unity.
+        try
+        {
+            accion(componente);
+        }
+        catch (System.Exception e)
+        {
+            Debug.Log(e);
+        }
         return true;
     }
 
