@@ -25,11 +25,13 @@ public static class Escenas
 
     public static string Build { get; private set; }
 
+    // Loads the scene and runs its first frame (Awake, Start) before any input, as in Unity.
     public static void Carga(string build, int indice, bool pantallaCompletaSoportada = true)
     {
         Build = build;
         FullscreenWebGL.supported = pantallaCompletaSoportada;
         Engine.Build(CantidadEscenas, Construye, indice);
+        Engine.Frame();
     }
 
     // The tray: two rows of six slot positions.

@@ -21,8 +21,6 @@ public static class Program
             return 2;
         }
         Escenas.Carga(args[0], indice, Array.IndexOf(args, "nofullscreen") < 0);
-        // The scene's first frame (Awake, Start) runs before any input, as in Unity.
-        UnityEngine.Engine.Frame();
         string linea;
         while ((linea = Console.ReadLine()) != null)
             Partida.Ejecuta(linea, Console.Out);

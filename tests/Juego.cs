@@ -11,11 +11,7 @@ using Xunit;
 /// </summary>
 static class Juego
 {
-    public static void Carga(string build, int indice, bool pantallaCompleta = true)
-    {
-        Escenas.Carga(build, indice, pantallaCompleta);
-        Engine.Frame();
-    }
+    public static void Carga(string build, int indice, bool pantallaCompleta = true) => Escenas.Carga(build, indice, pantallaCompleta);
 
     public static void Espera(float segundos) => Engine.Run(segundos);
 
