@@ -78,10 +78,12 @@ public static class Partida
             if (!Pulsa(partes[1]))
                 salida.WriteLine($"no button '{partes[1]}' in this scene");
         }
+        else if (partes[0] == "esc" && partes.Length == 1)
+            FullscreenWebGL.PulsaEscape();
         else if (partes[0] == "show" && partes.Length == 1)
             salida.Write(Muestra());
         else
-            salida.WriteLine($"not a command: {linea.Trim()} (wait S, drag X1 Y1 X2 Y2, click NAME, show)");
+            salida.WriteLine($"not a command: {linea.Trim()} (wait S, drag X1 Y1 X2 Y2, click NAME, esc, show)");
     }
 
     public static string Muestra()

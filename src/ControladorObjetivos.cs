@@ -142,7 +142,7 @@ public class ControladorObjetivos : MonoBehaviour
         {
 
             if (!_sceneManager.isTutorial)
-               igual[1].faceColor = new Color32(0, 0, 0, 145); // cambio de color a igual 
+               igual[2].faceColor = new Color32(0, 0, 0, 145); // cambio de color a igual 
             else
             {
                objetivos[1].texto.gameObject.SetActive(false);
@@ -258,12 +258,12 @@ public class ControladorObjetivos : MonoBehaviour
 
     /// <summary>
     /// Picks the dice value for goal number indice, based on fase and the scene index. If no branch
-    /// matches, ob.valorObjetivo keeps its current value. A _valorPrevio of 0 marks the first goal,
-    /// which gets a random start from 3 to 10 shown on screen.
+    /// matches, ob.valorObjetivo keeps its current value. The first goal (indice 0) gets a random
+    /// start from 3 to 10 shown on screen.
     /// </summary>
     public void SetValores(Objetivo ob, int _valorPrevio, int indice) // indice es el indice de cada objetivo
     {
-        if (_valorPrevio == 0) //valor Initial
+        if (indice == 0) //valor Initial
         {
             // Unity's Random.Range(int, int) leaves out the upper bound, so this gives 3 to 10 and
             // Range(1, 7) gives a face from 1 to 6.
@@ -667,6 +667,7 @@ public class ControladorObjetivos : MonoBehaviour
         }
         else
         {
+            ob.valorPrevio = _valorPrevio;
             // The tutorial uses fixed values 6, 8 and 16 so the guided steps always match the same
             // dice.
             if (indice == 0)

@@ -96,7 +96,8 @@ public class DivideDados : MonoBehaviour
 
     IEnumerator WaitForDestroy()
     {
+        Dado dado = spot.dado;
         yield return new WaitForSeconds(0.5f);
-        Destroy(spot.dado.gameObject);
+        Destroy(dado.gameObject);
     }
 }

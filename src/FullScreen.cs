@@ -18,6 +18,8 @@ public class FullScreen : MonoBehaviour
     /// before any browser event fires.
     /// </summary>
     public static bool isFullScreen;
+    // Kept so OnDestroy can take this scene's handler off the plug-in's static event.
+    System.Action _cambioPantalla;
 
     void Start()
     {
@@ -40,8 +42,9 @@ public class FullScreen : MonoBehaviour
             // the user leaving fullscreen with the browser's own key.
             FullscreenWebGL.subscribeToFullscreenchangedEvent();
 
-            FullscreenWebGL.onfullscreenchange += () =>
+            _cambioPantalla = () =>
             {
+                isFullScreen = FullscreenWebGL.isFullscreen();
                 if (FullscreenWebGL.isFullscreen())
                 {
                     enterFullscreenBtn.SetActive(false);
@@ -54,6 +57,7 @@ public class FullScreen : MonoBehaviour
                     exitFullscreenBtn.SetActive(false);
                 }
             };
+            FullscreenWebGL.onfullscreenchange += _cambioPantalla;
         }
 
         else
@@ -63,6 +67,11 @@ public class FullScreen : MonoBehaviour
             // Start set it.
             fullscreenNotSupportedText.SetActive(true);
         }
+    }
+
+    void OnDestroy()
+    {
+        FullscreenWebGL.onfullscreenchange -= _cambioPantalla;
     }
 
     public void enterfullscreen()

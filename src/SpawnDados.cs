@@ -15,8 +15,8 @@ public class SpawnDados : MonoBehaviour
     public void SpawnRandomDado()
     {
         Dado nuevoObjeto = Instantiate(dado6);
-        // The upper bound is exclusive, giving 1 to 10, even on the dado6 prefab.
-        nuevoObjeto.valorDado = Random.Range(1, 11);
+        // The upper bound is exclusive, giving 1 to 6 for the dado6 prefab.
+        nuevoObjeto.valorDado = Random.Range(1, 7);
         nuevoObjeto.transform.localScale = new Vector2(.6f, .6f);
         nuevoObjeto.name = string.Format("Dado{0}", totalDados++);
         nuevoObjeto.transform.parent = EncuentraFreePosi();

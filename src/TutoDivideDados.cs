@@ -29,7 +29,8 @@ public class TutoDivideDados : MonoBehaviour
         {
             StartCoroutine(WaitSpawnDados(1));
             StartCoroutine(WaitForDestroy());
-            // The spot is free straight away, even though its die is destroyed only 1.05 s later.
+            // The spot is free straight away; WaitForDestroy keeps hold of its die and destroys it
+            // 1.05 s later.
             spot.disponible = true;
         }
         else if (spot.dado.valorDado % 2 == 0)
@@ -48,8 +49,8 @@ public class TutoDivideDados : MonoBehaviour
         }
 
         // This check comes before the flag is set, so the first division during step two moves the
-        // tutorial forward once, not twice. Every later division moves it forward again.
-        if(tutoPrimeraDivi == true)
+        // tutorial forward once, not twice. A division during step three moves it forward again.
+        if(tutoPrimeraDivi == true && tuto.tercerPaso)
         {
             tuto.NextStepTutorial();
         }
@@ -67,7 +68,8 @@ public class TutoDivideDados : MonoBehaviour
     }
     IEnumerator WaitForDestroy()
     {
+        Dado dado = spot.dado;
         yield return new WaitForSeconds(1.05f);
-        Destroy(spot.dado.gameObject);
+        Destroy(dado.gameObject);
     }
 }

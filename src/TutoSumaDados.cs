@@ -30,9 +30,9 @@ public class TutoSumaDados : MonoBehaviour
         spot2.dado.DadoOperacion();
         int dadosSuma = spot1.dado.valorDado + spot2.dado.valorDado;
         StartCoroutine(DadoDestroyer());
-        // Only a sum below 11 moves the tutorial forward, and only during step five. A sum of 11
+        // Only a sum below 7 moves the tutorial forward, and only during step five. A sum of 7
         // or more splits into 6 plus the rest (6+6=12 gives 6 and 6).
-        if (dadosSuma < 11)
+        if (dadosSuma < 7)
         {
             StartCoroutine(WaitSpawn1Dado(dadosSuma));
             if (tuto.quintoPaso)
@@ -40,7 +40,7 @@ public class TutoSumaDados : MonoBehaviour
                 tuto.NextStepTutorial();
             }
         }
-        if (dadosSuma >= 11)
+        if (dadosSuma >= 7)
         {
             StartCoroutine(WaitSpawn2Dados(dadosSuma));
         }

@@ -37,6 +37,21 @@ namespace MarksAssets.FullscreenWebGL
 
         public static void exitFullscreen(Action<status> callback) => Cambia(false, callback);
 
+        // The browser's own key (Esc) leaves fullscreen without the game asking; only the event
+        // tells it, and a handler that throws is logged, as in Unity.
+        public static void PulsaEscape()
+        {
+            try
+            {
+                if (_pantallaCompleta)
+                    Cambia(false, _ => { });
+            }
+            catch (Exception e)
+            {
+                UnityEngine.Debug.Log(e);
+            }
+        }
+
         static void Cambia(bool pantallaCompleta, Action<status> callback)
         {
             if (!supported)

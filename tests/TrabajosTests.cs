@@ -42,9 +42,16 @@ public class TrabajosTests
         Assert.True(Partida.Pulsa("dado"));
         Espera(.6f);
         Dado dado = Dados().Last();
-        Assert.InRange(dado.valorDado, 1, 10);
+        Assert.InRange(dado.valorDado, 1, 6);
         Assert.Same(libre, dado.transform.parent);
         Assert.Equal(libre.position, dado.transform.position);
+
+        // The die is six-sided: every one the button gives shows 1 to 6.
+        SpawnDados spawn = Uno<SpawnDados>();
+        while (spawn.CheckDadosFull())
+            Partida.Pulsa("dado");
+        Espera(.6f);
+        Assert.All(Dados(), d => Assert.InRange(d.valorDado, 1, 6));
     }
 
     [Fact]
@@ -217,7 +224,8 @@ public class TrabajosTests
         Tutorial tuto = Uno<Tutorial>();
         List<Objetivo> objetivos = Objetivos;
         Assert.Equal(new[] { 6, 8, 16 }, objetivos.Select(o => o.valorObjetivo));
-        Assert.Equal(new[] { "6", "8", "16" }, objetivos.Select(o => o.texto.text));
+        int inicio = int.Parse(Uno<ControladorObjetivos>().valorInicial.text);
+        Assert.Equal(new[] { inicio + 6, inicio + 14, inicio + 30 }.Select(v => v.ToString()), objetivos.Select(o => o.texto.text));
         Espera(1.5f);
         Assert.StartsWith("Ayuda al pinguino", tuto.textoTutorial.text);
         Assert.True(tuto.caja.activeInHierarchy && tuto.dadoFantasma6.gameObject.activeInHierarchy);
@@ -237,6 +245,15 @@ public class TrabajosTests
         Assert.True(tuto.cuartoPaso);
         Assert.StartsWith("Completa la operacion usando", tuto.textoTutorial.text);
 
+        // A later division doesn't move the tutorial on; a die laid on the box at once, while the
+        // first goes, is divided and goes too.
+        Dado dos = Nuevo(2), otroDos = Nuevo(2);
+        Suelta(dos, divide.spot.transform.position);
+        Suelta(otroDos, divide.spot.transform.position);
+        Espera(2.5f);
+        Assert.True(dos == null && otroDos == null);
+        Assert.True(tuto.cuartoPaso);
+
         List<ColocaDados> casillas = Casillas(objetivos[1]);
         Suelta(EnBandeja(6), casillas[0].transform.position);
         Suelta(EnBandeja(2), casillas[1].transform.position);
@@ -244,11 +261,13 @@ public class TrabajosTests
         Assert.True(tuto.quintoPaso);
         Assert.StartsWith("Utiliza las casillas de suma", tuto.textoTutorial.text);
 
-        // A sum of 11 or more doesn't move step five on.
+        // A sum of 7 or more comes back as 6 and the rest, and doesn't move step five on.
         TutoSumaDados suma = Uno<TutoSumaDados>();
         Suelta(Nuevo(6), suma.spot1.transform.position);
-        Suelta(Nuevo(5), suma.spot2.transform.position);
+        Suelta(Nuevo(3), suma.spot2.transform.position);
+        List<Dado> antes = Dados();
         Espera(2);
+        Assert.Equal(new[] { 3, 6 }, Valores(Dados().Except(antes)));
         Assert.True(tuto.quintoPaso);
         Suelta(EnBandeja(1), suma.spot1.transform.position);
         Suelta(EnBandeja(3), suma.spot2.transform.position);
@@ -298,6 +317,18 @@ public class TrabajosTests
         Partida.Pulsa("salirPantallaCompleta");
         Assert.True(pantalla.enterFullscreenBtn.activeSelf);
         Assert.False(pantalla.exitFullscreenBtn.activeSelf);
+
+        // Left with the browser's own key after a scene load, the buttons follow, and the next
+        // scene starts with the enter button.
+        Partida.Pulsa("pantallaCompleta");
+        Carga("fase1", 2);
+        pantalla = Uno<FullScreen>();
+        Assert.True(pantalla.exitFullscreenBtn.activeSelf);
+        FullscreenWebGL.PulsaEscape();
+        Assert.True(pantalla.enterFullscreenBtn.activeSelf);
+        Assert.False(pantalla.exitFullscreenBtn.activeSelf);
+        Carga("fase1", 3);
+        Assert.True(Uno<FullScreen>().enterFullscreenBtn.activeSelf);
 
         Carga("fase1", 1, false);
         pantalla = Uno<FullScreen>();

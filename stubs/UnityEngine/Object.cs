@@ -56,7 +56,12 @@ namespace UnityEngine
         public bool activeSelf => _activo;
         public bool activeInHierarchy => _activo && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public void SetActive(bool value) => _activo = value;
+        public void SetActive(bool value)
+        {
+            if (destroyed)
+                throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+            _activo = value;
+        }
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -80,6 +85,13 @@ namespace UnityEngine
             return null;
         }
         public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
     }
 
     public class Component : Object
