@@ -38,19 +38,8 @@ namespace MarksAssets.FullscreenWebGL
         public static void exitFullscreen(Action<status> callback) => Cambia(false, callback);
 
         // The browser's own key (Esc) leaves fullscreen without the game asking; only the event
-        // tells it, and a handler that throws is logged, as in Unity.
-        public static void PulsaEscape()
-        {
-            try
-            {
-                if (_pantallaCompleta)
-                    Cambia(false, _ => { });
-            }
-            catch (Exception e)
-            {
-                UnityEngine.Debug.Log(e);
-            }
-        }
+        // tells it.
+        public static void PulsaEscape() => Cambia(false, _ => { });
 
         static void Cambia(bool pantallaCompleta, Action<status> callback)
         {
@@ -62,8 +51,16 @@ namespace MarksAssets.FullscreenWebGL
             bool cambia = _pantallaCompleta != pantallaCompleta;
             _pantallaCompleta = pantallaCompleta;
             callback(status.SUCCESS);
-            if (cambia && _suscrito)
-                onfullscreenchange?.Invoke();
+            // The browser raises the event; a handler that throws is logged, as in Unity.
+            try
+            {
+                if (cambia && _suscrito)
+                    onfullscreenchange?.Invoke();
+            }
+            catch (Exception e)
+            {
+                UnityEngine.Debug.Log(e);
+            }
         }
     }
 }

@@ -37,6 +37,14 @@ static class Juego
         return Dados().Last();
     }
 
+    // Presses the die button until no tray slot is free, and lets the last die arrive.
+    public static void LlenaBandeja()
+    {
+        while (Uno<SpawnDados>().CheckDadosFull())
+            Partida.Pulsa("dado");
+        Espera(.6f);
+    }
+
     public static void Suelta(Dado dado, Vector3 destino) => Partida.Arrastra(dado.transform.position.x, dado.transform.position.y, destino.x, destino.y);
 
     public static List<ColocaDados> Casillas(Component dueno) => Enumerable.Range(0, dueno.transform.childCount)

@@ -119,10 +119,7 @@ public class ReglasTests
             Assert.Equal(dados, Dados());
         }
         SeDevuelve(Nuevo(1));
-        SpawnDados spawn = Uno<SpawnDados>();
-        while (spawn.CheckDadosFull())
-            Partida.Pulsa("dado");
-        Espera(.6f);
+        LlenaBandeja();
         SeDevuelve(EnBandeja(6));
     }
 

@@ -47,10 +47,7 @@ public class TrabajosTests
         Assert.Equal(libre.position, dado.transform.position);
 
         // The die is six-sided: every one the button gives shows 1 to 6.
-        SpawnDados spawn = Uno<SpawnDados>();
-        while (spawn.CheckDadosFull())
-            Partida.Pulsa("dado");
-        Espera(.6f);
+        LlenaBandeja();
         Assert.All(Dados(), d => Assert.InRange(d.valorDado, 1, 6));
     }
 
