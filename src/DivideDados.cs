@@ -43,7 +43,7 @@ public class DivideDados : MonoBehaviour
         if(spawnDados.CheckDadosFull())
         {
             spot.dado.DadoOperacion();
-            d6 = spot.dado.isD6 ? d6 = true : d6 = false;
+            d6 = spot.dado.isD6;
             spot.dado.GetComponent<BoxCollider2D>().enabled = false;
             StartCoroutine(ShakeAndParticles());
             // Even values split into two equal halves, and odd values split with the larger half
