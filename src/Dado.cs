@@ -209,7 +209,7 @@ public class Dado : MonoBehaviour
     {
         _spriteRenderer.sortingOrder = 0;
         _boxColider.isTrigger = false;
-        _boxColider.GetComponent<BoxCollider2D>().enabled = false;
+        _boxColider.enabled = false;
         _rigidBody.bodyType = RigidbodyType2D.Dynamic;
         _rigidBody.constraints = RigidbodyConstraints2D.FreezeRotation;
         _rigidBody.mass = 6.8f;
